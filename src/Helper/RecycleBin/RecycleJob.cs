@@ -1,5 +1,4 @@
 using LorvoZo.CRM2013.Plugin.RecycleBin.Proxy;
-using LorvoZo.CRM2013.Plugin.RecycleBin.Utility;
 using System;
 using System.Linq;
 using Microsoft.Xrm.Sdk;

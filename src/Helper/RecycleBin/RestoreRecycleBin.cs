@@ -1,4 +1,3 @@
-using LorvoZo.CRM2013.Plugin.RecycleBin.Factory;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Objects;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Proxy;
 using Microsoft.Xrm.Sdk;

@@ -12,7 +12,7 @@ using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Messages;
 using Microsoft.Xrm.Sdk.Metadata;
 using Microsoft.Xrm.Sdk.Query;
-using LorvoZo.CRM2013.Plugin.RecycleBin.Utility;
+using Exception = System.Exception;
 
 namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.Entities
 {

@@ -11,6 +11,7 @@ using System.ServiceModel;
 using System.Text;
 using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Query;
+using Exception = System.Exception;
 
 namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.RecycleBinJob
 {
