@@ -12,6 +12,7 @@ using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Messages;
 using Microsoft.Xrm.Sdk.Metadata;
 using Microsoft.Xrm.Sdk.Query;
+using Exception = System.Exception;
 
 #endregion
 
@@ -332,7 +333,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                             case AttributeTypeCode.Money:
 
                                 var attribute_decimalValue =
-                                    GetAttributeValue<decimal?>(attributeName, entity);
+                                    GetAttributeValue<decimal?>(attributeName, entity) ?? GetAttributeValue<Money>(attributeName, entity)?.Value;
                                 if (attribute_decimalValue != null)
                                 {
 
@@ -479,10 +480,12 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                         value_OptionSetValue);
                                 break;
                             case AttributeTypeCode.Decimal:
-                            case AttributeTypeCode.Money:
                                 serailzedEntityAttributes.Add(
                                     attributeLogicalName,
                                     decimal.Parse(item.AttributeValue));
+                                break;
+                            case AttributeTypeCode.Money:
+                                serailzedEntityAttributes.Add(attributeLogicalName, new Money(decimal.Parse(item.AttributeValue)));
                                 break;
                             case AttributeTypeCode.Double:
                                 serailzedEntityAttributes.Add(
