@@ -118,7 +118,6 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                                     else
                                         message = string.Format("Unable to find parent Recycle Bin record with Id: {0}", parentRecycleBinId.Id);
                                 }
-                                else 
                                 {
                                     //Get Recyle Bin Attachment
                                     var annotation = GetRecycleBinAnnotation(recycleBin.ToEntityReference());
