@@ -2,7 +2,6 @@
 // and prints what comes back.
 
 using System;
-using System.IO;
 using System.Linq;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Async.Entities;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Async.RecycleBin;
@@ -25,11 +24,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Example
             var service = new OrganizationService();
 
             // 1. the Settings web resource, as the solution brings it
-            service.Create(new Entity("webresource")
-            {
-                ["name"] = "ics_RecycleBin/Data/Settings.xml",
-                ["content"] = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebResources/ics_RecycleBin/Data/Settings.xml")))
-            });
+            service.CreateWebResource("ics_RecycleBin/Data/Settings.xml");
 
             // 2. PublishAll
             PluginHost.Run(new ManageEntityMetadata(), service, "PublishAll", PostOperation, new ParameterCollection());

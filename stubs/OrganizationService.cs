@@ -3,6 +3,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using Microsoft.Xrm.Sdk;
@@ -24,6 +25,15 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Stubs
         /// The entities' metadata, by logical name.
         /// </summary>
         public Dictionary<string, EntityMetadata> Metadata { get; } = StandInMetadata.Create();
+
+        /// <summary>
+        /// Adds a web resource shipped in the WebResources folder, as importing the solution does.
+        /// </summary>
+        public Guid CreateWebResource(string name)
+        {
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebResources", name);
+            return Create(new Entity("webresource") { ["name"] = name, ["content"] = Convert.ToBase64String(File.ReadAllBytes(path)) });
+        }
 
         public Guid Create(Entity entity)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Async.Entities;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Async.RecycleBin;
@@ -26,11 +25,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
         public static OrganizationService Server()
         {
             var service = new OrganizationService();
-            service.Create(new Entity("webresource")
-            {
-                ["name"] = "ics_RecycleBin/Data/Settings.xml",
-                ["content"] = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebResources/ics_RecycleBin/Data/Settings.xml")))
-            });
+            service.CreateWebResource("ics_RecycleBin/Data/Settings.xml");
             PluginHost.Run(new ManageEntityMetadata(), service, "PublishAll", PostOperation, new ParameterCollection());
             return service;
         }
