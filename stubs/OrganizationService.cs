@@ -55,7 +55,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Stubs
 
         public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet)
         {
-            return Copy(Find(entityName, id), columnSet);
+            return Copy(Find(entityName, id), columnSet, ProxyType(entityName));
         }
 
         public void Update(Entity entity)
@@ -104,8 +104,9 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Stubs
                 found = order.OrderType == OrderType.Ascending
                     ? found.OrderBy(record => Comparable(record.GetAttributeValue<object>(order.AttributeName)))
                     : found.OrderByDescending(record => Comparable(record.GetAttributeValue<object>(order.AttributeName)));
+            var proxyType = ProxyType(entityName);
             var collection = new EntityCollection { EntityName = entityName };
-            collection.Entities.AddRange(found.Select(record => Copy(record, columnSet)).ToList());
+            collection.Entities.AddRange(found.Select(record => Copy(record, columnSet, proxyType)).ToList());
             return collection;
         }
 
@@ -240,16 +241,22 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Stubs
         }
 
         /// <summary>
-        /// Copies the asked columns of a record into the assembly's proxy class for its entity, as CRM does for an
-        /// assembly marked ProxyTypesAssembly, or into a plain Entity.
+        /// The assembly's proxy class for an entity, as CRM uses it for an assembly marked ProxyTypesAssembly, or null.
         /// </summary>
-        private static Entity Copy(Entity record, ColumnSet columnSet)
+        private static Type ProxyType(string entityName)
         {
-            var proxyType = AppDomain.CurrentDomain.GetAssemblies()
+            return AppDomain.CurrentDomain.GetAssemblies()
                 .Where(assembly => assembly.IsDefined(typeof(ProxyTypesAssemblyAttribute), false))
                 .SelectMany(assembly => assembly.GetTypes())
                 .FirstOrDefault(type => type.GetCustomAttributes(typeof(EntityLogicalNameAttribute), false)
-                    .Cast<EntityLogicalNameAttribute>().Any(attribute => attribute.LogicalName == record.LogicalName));
+                    .Cast<EntityLogicalNameAttribute>().Any(attribute => attribute.LogicalName == entityName));
+        }
+
+        /// <summary>
+        /// Copies the asked columns of a record into its proxy class, or into a plain Entity.
+        /// </summary>
+        private static Entity Copy(Entity record, ColumnSet columnSet, Type proxyType)
+        {
             var copy = proxyType != null ? (Entity)Activator.CreateInstance(proxyType) : new Entity(record.LogicalName);
             copy.Id = record.Id;
             copy.Attributes.AddRange(record.Attributes.Where(attribute => columnSet == null || columnSet.AllColumns || columnSet.Columns.Contains(attribute.Key)));
