@@ -52,6 +52,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
             Assert.Contains("\"Success\":true", output);
             Assert.Equal("Contoso", service.Retrieve("account", accountId, new ColumnSet("name"))["name"]);
             Assert.Equal(accountId, service.Retrieve("contact", contactId, new ColumnSet("parentcustomerid")).GetAttributeValue<EntityReference>("parentcustomerid").Id);
+            Assert.Empty(Crm.All(service, "ics_recyclebin"));
         }
 
         [Fact]

@@ -12,17 +12,26 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
         public void RecycledChildrenAreLinkedToTheParentsEntryAndTheHoldingsDeleted()
         {
             var service = Crm.Server();
-            var accountId = service.Create(new Entity("account") { ["name"] = "Contoso" });
-            var contactId = service.Create(new Entity("contact") { ["fullname"] = "Ada Lovelace", ["parentcustomerid"] = new EntityReference("account", accountId) });
-            Crm.Run(new RecycleEntity(), service, "Delete", Crm.PreOperation, new EntityReference("account", accountId));
-            Crm.Run(new RecycleEntity(), service, "Delete", Crm.PreOperation, new EntityReference("contact", contactId));
-            Assert.NotEmpty(Crm.All(service, "ics_recyclebinholding"));
-            var accountEntry = Crm.EntryOf(service, accountId);
+            var families = new[] { "Contoso", "Fabrikam" }.Select(name =>
+            {
+                var accountId = service.Create(new Entity("account") { ["name"] = name });
+                var contactId = service.Create(new Entity("contact") { ["fullname"] = "Contact of " + name, ["parentcustomerid"] = new EntityReference("account", accountId) });
+                return new { accountId, contactId };
+            }).ToList();
 
-            Crm.Run(new SyncRecycleBin(), service, "Create", Crm.PostOperation, accountEntry);
+            foreach (var family in families)
+            {
+                Crm.Run(new RecycleEntity(), service, "Delete", Crm.PreOperation, new EntityReference("account", family.accountId));
+                Crm.Run(new RecycleEntity(), service, "Delete", Crm.PreOperation, new EntityReference("contact", family.contactId));
+                Assert.NotEmpty(Crm.All(service, "ics_recyclebinholding"));
+                Crm.Run(new SyncRecycleBin(), service, "Create", Crm.PostOperation, Crm.EntryOf(service, family.accountId));
+            }
 
-            Assert.Equal(accountEntry.Id, Crm.EntryOf(service, contactId).GetAttributeValue<EntityReference>("ics_parentrecyclebinid").Id);
-            Assert.False(Crm.EntryOf(service, accountId).Contains("ics_parentrecyclebinid"));
+            foreach (var family in families)
+            {
+                Assert.Equal(Crm.EntryOf(service, family.accountId).Id, Crm.EntryOf(service, family.contactId).GetAttributeValue<EntityReference>("ics_parentrecyclebinid").Id);
+                Assert.False(Crm.EntryOf(service, family.accountId).Contains("ics_parentrecyclebinid"));
+            }
             Assert.Empty(Crm.All(service, "ics_recyclebinholding"));
         }
     }

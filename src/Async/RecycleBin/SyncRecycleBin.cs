@@ -61,7 +61,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Async.RecycleBin
                     {
                         QueryExpression queryExpression = new QueryExpression(ics_recyclebinholding.EntityLogicalName);
 
-                        queryExpression.ColumnSet = new ColumnSet("ics_referencingrecyclebinentityid");
+                        queryExpression.ColumnSet = new ColumnSet("ics_referencingrecyclebinentityid", "ics_referencingentityreferenceid");
                         queryExpression.Criteria.AddCondition("ics_referencedentityreferenceid", ConditionOperator.Equal, referencedEntityReferenceId);
                         queryExpression.Criteria.AddCondition("ics_referencedrecyclebinentityid", ConditionOperator.Equal, referencedRecycleBinEntityId.Id);
 
@@ -79,6 +79,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Async.RecycleBin
                                     queryExpression.ColumnSet = new ColumnSet("ics_recyclebinid");
 
                                     queryExpression.Criteria.AddCondition("ics_recyclebinentityid", ConditionOperator.Equal, referencingRecycleBinEntityId.Id);
+                                    queryExpression.Criteria.AddCondition("ics_entityreferenceid", ConditionOperator.Equal, this.GetAttributeValue<string>("ics_referencingentityreferenceid", entity));
 
                                     EntityCollection references = service.RetrieveMultiple(queryExpression);
 

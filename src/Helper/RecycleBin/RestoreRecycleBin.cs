@@ -73,7 +73,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                 //Delete Recylce Bins
                 if (restoreEntityResult != null && restoreEntityResult.Count() > 0)
                 {
-                    restoreEntityResult.Where(item => (item.Success && item.EntityReference != null)).ToList().ForEach(item => service.Delete(ics_recyclebin.EntityLogicalName, item.RecycleBinId));
+                    restoreEntityResult.Concat(RestoredParentEntity).Where(item => (item.Success && item.EntityReference != null)).Select(item => item.RecycleBinId).Distinct().ToList().ForEach(recycleBinId => service.Delete(ics_recyclebin.EntityLogicalName, recycleBinId));
                 }
             }
             return restoreEntityResult;

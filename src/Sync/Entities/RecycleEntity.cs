@@ -139,7 +139,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.Entities
                                         ics_name = string.Format("Recycle Bin Holding {0}", DateTime.Now.ToString()),
                                         ics_ReferencedEntityReferenceId = referncedEntity.Id.ToString(),
                                         ics_ReferencedRecycleBinEntityId = referncedRecycleBinEntity,
-                                        ics_ReferencingEntityReferenceId = referncingEntityReference.Id.ToString(),
+                                        ics_ReferencingEntityReferenceId = entityReference.Id.ToString(),
                                         ics_ReferencingRecycleBinEntityId = referncingRecycleBinEntity
                                     };
                                     service.Create(recyclebinHolding);
