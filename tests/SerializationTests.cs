@@ -15,6 +15,10 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
         public void SerializedAttributesComeBackEqualAndUnlistedOnesAreLeftOut()
         {
             var metadata = new EntityMetadata { LogicalName = "account" };
+            var calendarRules = new AttributeMetadata { LogicalName = "calendarrules" };
+            var partyList = new AttributeMetadata { LogicalName = "to" };
+            typeof(AttributeMetadata).GetProperty("AttributeType").SetValue(calendarRules, AttributeTypeCode.CalendarRules);
+            typeof(AttributeMetadata).GetProperty("AttributeType").SetValue(partyList, AttributeTypeCode.PartyList);
             var attributes = new AttributeMetadata[]
             {
                 new UniqueIdentifierAttributeMetadata { LogicalName = "accountid" },
@@ -25,7 +29,9 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
                 new DateTimeAttributeMetadata { LogicalName = "lastusedincampaign" },
                 new BooleanAttributeMetadata { LogicalName = "donotemail" },
                 new LookupAttributeMetadata { LogicalName = "parentaccountid" },
-                new PicklistAttributeMetadata { LogicalName = "accountcategorycode" }
+                new PicklistAttributeMetadata { LogicalName = "accountcategorycode" },
+                calendarRules,
+                partyList
             };
             typeof(EntityMetadata).GetProperty("Attributes").SetValue(metadata, attributes);
             var values = new Dictionary<string, object>
@@ -44,9 +50,17 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
             foreach (var pair in values)
                 account[pair.Key] = pair.Value;
             account["unlisted"] = "not in the metadata";
+            // CRM hands lists of rules and parties back as entity collections
+            var partyId = Guid.NewGuid();
+            account["calendarrules"] = new EntityCollection(new List<Entity> { new Entity("calendarrule") { ["name"] = "Weekdays" } });
+            account["to"] = new EntityCollection(new List<Entity> { new Entity("activityparty") { ["partyid"] = new EntityReference("contact", partyId) } });
 
             var restored = HelperFunctions.GetSerailzedEntityAttributes(HelperFunctions.GetSerailzedAttributes(account, metadata));
 
+            Assert.Equal("Weekdays", Assert.Single(((EntityCollection)restored["calendarrules"]).Entities)["name"]);
+            Assert.Equal(partyId, Assert.Single(((EntityCollection)restored["to"]).Entities).GetAttributeValue<EntityReference>("partyid").Id);
+            restored.Remove("calendarrules");
+            restored.Remove("to");
             Assert.Equal(values, restored);
         }
 

@@ -364,9 +364,9 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                             case AttributeTypeCode.CalendarRules:
 
                                 var attribute_calanderRuleListValue =
-                                    GetAttributeValue<IEnumerable<CalendarRule>>(attributeName, entity);
+                                    GetAttributeValue<EntityCollection>(attributeName, entity);
                                 if (attribute_calanderRuleListValue != null &&
-                                    attribute_calanderRuleListValue.Count() > 0)
+                                    attribute_calanderRuleListValue.Entities.Count() > 0)
                                 {
 
                                     attributeList.Add(new Objects.Attribute
@@ -382,10 +382,10 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                 break;
                             case AttributeTypeCode.PartyList:
                                 var attribute_activityPointersValue =
-                                    GetAttributeValue<IEnumerable<ActivityPointer>>(attributeName, entity);
+                                    GetAttributeValue<EntityCollection>(attributeName, entity);
 
                                 if (attribute_activityPointersValue != null &&
-                                    attribute_activityPointersValue.Count() > 0)
+                                    attribute_activityPointersValue.Entities.Count() > 0)
                                     attributeList.Add(new Objects.Attribute
                                     {
                                         AttributeLogicalName = attributeName,
@@ -494,14 +494,14 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                 break;
                             case AttributeTypeCode.CalendarRules:
                                 var value_CalendarRule =
-                                    SerializationUtil.DeserializeFromString<CalendarRule>(item.AttributeValue);
+                                    SerializationUtil.DeserializeFromString<EntityCollection>(item.AttributeValue);
                                 if (value_CalendarRule != null)
                                     serailzedEntityAttributes.Add(attributeLogicalName,
                                         value_CalendarRule);
                                 break;
                             case AttributeTypeCode.PartyList:
                                 var value_ActivityPointer =
-                                    SerializationUtil.DeserializeFromString<IEnumerable<ActivityPointer>>(
+                                    SerializationUtil.DeserializeFromString<EntityCollection>(
                                         item.AttributeValue);
                                 if (value_ActivityPointer != null)
                                     serailzedEntityAttributes.Add(attributeLogicalName,

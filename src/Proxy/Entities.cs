@@ -5,23 +5,6 @@
 namespace LorvoZo.CRM2013.Plugin.RecycleBin.Proxy
 {
 	[System.Runtime.Serialization.DataContractAttribute()]
-	[Microsoft.Xrm.Sdk.Client.EntityLogicalNameAttribute("activitypointer")]
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("CrmSvcUtil", "5.0.9690.2165")]
-	public partial class ActivityPointer : Microsoft.Xrm.Sdk.Entity
-	{
-		
-		/// <summary>
-		/// Default Constructor.
-		/// </summary>
-		public ActivityPointer() : 
-				base(EntityLogicalName)
-		{
-		}
-		
-		public const string EntityLogicalName = "activitypointer";
-	}
-	
-	[System.Runtime.Serialization.DataContractAttribute()]
 	[Microsoft.Xrm.Sdk.Client.EntityLogicalNameAttribute("annotation")]
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("CrmSvcUtil", "5.0.9690.2165")]
 	public partial class Annotation : Microsoft.Xrm.Sdk.Entity
@@ -171,23 +154,6 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Proxy
 				return this.GetAttributeValue<Microsoft.Xrm.Sdk.OptionSetValue>("statuscode");
 			}
 		}
-	}
-	
-	[System.Runtime.Serialization.DataContractAttribute()]
-	[Microsoft.Xrm.Sdk.Client.EntityLogicalNameAttribute("calendarrule")]
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("CrmSvcUtil", "5.0.9690.2165")]
-	public partial class CalendarRule : Microsoft.Xrm.Sdk.Entity
-	{
-		
-		/// <summary>
-		/// Default Constructor.
-		/// </summary>
-		public CalendarRule() : 
-				base(EntityLogicalName)
-		{
-		}
-		
-		public const string EntityLogicalName = "calendarrule";
 	}
 	
 	[System.Runtime.Serialization.DataContractAttribute()]
