@@ -95,6 +95,10 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
 
             Assert.False(job.Contains("ics_output"));
             Assert.Equal("{}", service.Retrieve("ics_recyclebinjob", job.Id, new ColumnSet("ics_output"))["ics_output"]);
+
+            // a metadata retrieve that fails fails the step, and does not pass for a written output
+            service.Metadata.Remove("ics_recyclebinjob");
+            Assert.Throws<InvalidPluginExecutionException>(() => Crm.Run(new ManageRecycleBinJob(), service, "Create", Crm.PostOperation, job));
         }
 
         [Fact]

@@ -723,7 +723,11 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
                         EntityMetadata.Add(entityMetadata);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                LogError(ex, "Plugins.Base.GetEntityMetadata");
+                throw;
+            }
 
             return entityMetadata;
         }
