@@ -53,6 +53,16 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Tests
             Assert.Equal("Contoso", service.Retrieve("account", accountId, new ColumnSet("name"))["name"]);
             Assert.Equal(accountId, service.Retrieve("contact", contactId, new ColumnSet("parentcustomerid")).GetAttributeValue<EntityReference>("parentcustomerid").Id);
             Assert.Empty(Crm.All(service, "ics_recyclebin"));
+
+            // the parent named before its child is restored once
+            var fabrikamId = service.Create(new Entity("account") { ["name"] = "Fabrikam" });
+            var graceId = service.Create(new Entity("contact") { ["fullname"] = "Grace Hopper", ["parentcustomerid"] = new EntityReference("account", fabrikamId) });
+            Crm.Delete(service, new EntityReference("account", fabrikamId), new EntityReference("contact", graceId));
+
+            Crm.RunJob(service, JobType.RestoreJob, "[{\"RecycleBinId\":\"" + Crm.EntryOf(service, fabrikamId).Id + "\"},{\"RecycleBinId\":\"" + Crm.EntryOf(service, graceId).Id + "\"}]");
+
+            Assert.DoesNotContain(Crm.All(service, "ics_recyclebinlog"), log => (string)log["ics_alertcode"] == "EXC001");
+            Assert.Empty(Crm.All(service, "ics_recyclebin"));
         }
 
         [Fact]

@@ -69,6 +69,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                     if (entityResult == null)
                         entityResult = new RestoreEntity { Success = false, Message = string.Format("Unable to find Recycle Bin record with Id: {0}", item.RecycleBinId) };
                     restoreEntityResult.Add(entityResult);
+                    RestoredParentEntity.Add(entityResult);
                 }
                 //Delete Recylce Bins
                 if (restoreEntityResult != null && restoreEntityResult.Count() > 0)
