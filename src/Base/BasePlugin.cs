@@ -474,7 +474,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
                     if (targetEntity != null && targetEntity.Contains(attributeName))
                         returnValue = targetEntity.GetAttributeValue<T>(attributeName);
 
-                    if (imageEntity != null && (returnValue == null || returnValue.Equals(default(T))))
+                    if (imageEntity != null && (targetEntity == null || !targetEntity.Contains(attributeName)))
                     {
                         if (imageEntity.Contains(attributeName))
                             returnValue = imageEntity.GetAttributeValue<T>(attributeName);
