@@ -246,6 +246,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
         /// <param name="serviceProvider">The <see cref="IServiceProvider"/> service provider for the IPluginExecutionContent.</param>
         public virtual void Execute(IServiceProvider serviceProvider)
         {
+            entityLogicalName = string.Empty;
             GetPluginObjects(serviceProvider, out context, out service, out tracingService, out contextStage, out xrmContext);
         }
         #endregion
