@@ -247,6 +247,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
         public virtual void Execute(IServiceProvider serviceProvider)
         {
             entityLogicalName = string.Empty;
+            loggedMessages = null;
             GetPluginObjects(serviceProvider, out context, out service, out tracingService, out contextStage, out xrmContext);
         }
         #endregion
