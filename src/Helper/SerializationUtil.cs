@@ -158,7 +158,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                 var serializer = new DataContractJsonSerializer(typeof(T));
                 var memoryStream = new MemoryStream();
                 serializer.WriteObject(memoryStream, data);
-                jsonObject = Encoding.Default.GetString(memoryStream.ToArray());
+                jsonObject = Encoding.UTF8.GetString(memoryStream.ToArray());
                 memoryStream.Close();
             }
 
