@@ -433,7 +433,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                     }
                     if (inner.InnerException != null)
                     {
-                        string innerError = GetInnerExceptionMessage(inner.InnerException, includeStackTrace).ToString();
+                        string innerError = GetInnerExceptionMessage(inner, true, includeStackTrace).ToString();
                         if (!string.IsNullOrEmpty(innerError))
                         {
                             result.AppendLine(innerError);
