@@ -218,6 +218,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                         {
                             case AttributeTypeCode.String:
                             case AttributeTypeCode.Memo:
+                            case AttributeTypeCode.EntityName:
                                 attributeList.Add(new Objects.Attribute
                                 {
                                     AttributeLogicalName = attributeName,
@@ -315,7 +316,6 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                             case AttributeTypeCode.Picklist:
                             case AttributeTypeCode.State:
                             case AttributeTypeCode.Status:
-                            case AttributeTypeCode.EntityName:
                                 var attribute_optionsetValue =
                                     GetAttributeValue<OptionSetValue>(attributeName, entity);
                                 if (attribute_optionsetValue != null)
@@ -436,6 +436,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                         {
                             case AttributeTypeCode.String:
                             case AttributeTypeCode.Memo:
+                            case AttributeTypeCode.EntityName:
                                 serailzedEntityAttributes.Add(attributeLogicalName, item.AttributeValue);
                                 break;
                             case AttributeTypeCode.Uniqueidentifier:
@@ -471,7 +472,6 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                             case AttributeTypeCode.Picklist:
                             case AttributeTypeCode.State:
                             case AttributeTypeCode.Status:
-                            case AttributeTypeCode.EntityName:
                                 var value_OptionSetValue =
                                     SerializationUtil.DeserializeFromString<OptionSetValue>(
                                         item.AttributeValue);
