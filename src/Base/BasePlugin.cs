@@ -183,8 +183,8 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
                     EventLog.CreateEventSource(pluginName, "Application");
                 }
 
-                var eventLog = new EventLog { Source = pluginName, Log = "Application" };
-                eventLog.WriteEntry(message, eventLogEntryType);
+                using (var eventLog = new EventLog { Source = pluginName, Log = "Application" })
+                    eventLog.WriteEntry(message, eventLogEntryType);
             }
             catch { }
         }
