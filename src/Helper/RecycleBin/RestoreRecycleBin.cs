@@ -1,3 +1,4 @@
+using LorvoZo.CRM2013.Plugin.RecycleBin.Constants;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Objects;
 using LorvoZo.CRM2013.Plugin.RecycleBin.Proxy;
 using Microsoft.Xrm.Sdk;
@@ -229,13 +230,13 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                     if (restoreEntityResult != null)
                     {
                         if (restoreEntityResult.Success)
-                            CreateRecycleBinLog(recycleBin, "RestoreRecycleBin.Success", "SUC001", message, ics_messagetype.INFO);
+                            CreateRecycleBinLog(recycleBin, "RestoreRecycleBin.Success", AlertCode.SYSTEM_SUCCESS_MESSAGE_CODE, message, ics_messagetype.INFO);
                         else
                         {
                             if (restoreEntityResult.Exception != null)
                                 CreateRecycleBinLog(recycleBin, "RestoreRecycleBin.Error", exception);
                             else
-                                CreateRecycleBinLog(recycleBin, "RestoreRecycleBin.Information", "INF001", message, ics_messagetype.INFO);
+                                CreateRecycleBinLog(recycleBin, "RestoreRecycleBin.Information", AlertCode.SYSTEM_INFO_MESSAGE_CODE, message, ics_messagetype.INFO);
                         }
                     }
                 }
@@ -324,7 +325,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
         {
             var subject = "A system error occurred while recycling entity record ...";
             StringBuilder message = GetMessageFromException(exception, "RestoreRecycleBin.CreateRecycleBinLog", false);
-            CreateRecycleBinLog(recycleBin, subject, "EXC001", message.ToString(), ics_messagetype.EXCEPTION);
+            CreateRecycleBinLog(recycleBin, subject, AlertCode.SYSTEM_EXCEPTION_MESSAGE_CODE, message.ToString(), ics_messagetype.EXCEPTION);
         }
 
         private void CreateRecycleBinLog(ics_recyclebin recycleBin, string subject, string alertCode, string description, ics_messagetype messageType)
