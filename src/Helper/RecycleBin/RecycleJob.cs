@@ -60,7 +60,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
             if (!jobId.Equals(Guid.Empty))
             {
                 QueryByAttribute jobQuery = new QueryByAttribute();
-                jobQuery.ColumnSet = new Microsoft.Xrm.Sdk.Query.ColumnSet(true);
+                jobQuery.ColumnSet = new ColumnSet(true);
                 jobQuery.EntityName = BulkDeleteOperation.EntityLogicalName;
                 jobQuery.Attributes.Add("asyncoperationid");
                 jobQuery.Values.Add(jobId);
@@ -70,7 +70,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                     BulkDeleteOperation bulkDeleteOperation = jobEntity.Entities.FirstOrDefault() as BulkDeleteOperation;
                     if (bulkDeleteOperation != null)
                     {
-                        BulkDeleteOperationState state = (BulkDeleteOperationState)bulkDeleteOperation.StateCode.Value;
+                        BulkDeleteOperationState state = bulkDeleteOperation.StateCode.Value;
                         bulkdeleteoperation_statuscode statusCode = (bulkdeleteoperation_statuscode)bulkDeleteOperation.StatusCode.Value;
                         output = "{\"State\": \"" + state.ToString() + "\", \"Status\": \"" + statusCode.ToString() + "\"}";
                     }

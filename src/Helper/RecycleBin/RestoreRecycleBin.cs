@@ -103,7 +103,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                         //Validate Recycle Bin State Code
                         if (recycleBin.statecode.HasValue)
                         {
-                            var recycleBinState = (ics_recyclebinentityState)recycleBin.statecode.Value;
+                            var recycleBinState = recycleBin.statecode.Value;
                             var recycleBinEntity = GetRecycleBinEntity(recycleBin.ics_RecycleBinEntityId);
                             if (recycleBinState == ics_recyclebinentityState.Active && recycleBinEntity != null)
                             {
@@ -338,7 +338,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                     ics_Subject = subject,
                     ics_AlertCode = alertCode,
                     ics_Description = description,
-                    ics_MessageType = new OptionSetValue(((int)messageType)),
+                    ics_MessageType = new OptionSetValue((int)messageType),
                     ics_RecycleBinId = recycleBin.ToEntityReference(),
                 };
                 service.Create(recycleBinLog);
