@@ -125,10 +125,8 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                                     var annotation = GetRecycleBinAnnotation(recycleBin.ToEntityReference());
                                     if (annotation != null)
                                     {
-                                        string entityLogicalName = null;
-                                        string attributesSerailzed = null;
-                                        entityLogicalName = recycleBinEntity.ics_LogicalName;
-                                        attributesSerailzed = new UnicodeEncoding().GetString(Convert.FromBase64String(annotation.DocumentBody));
+                                        string entityLogicalName = recycleBinEntity.ics_LogicalName;
+                                        string attributesSerailzed = new UnicodeEncoding().GetString(Convert.FromBase64String(annotation.DocumentBody));
                                         var attributes = HelperFunctions.GetSerailzedEntityAttributes(attributesSerailzed);
                                         if (attributes != null && attributes.Count() > 0)
                                         {
@@ -206,8 +204,6 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                         else
                             message = "Invalid Recycle Bin state code";
                     }
-                    else
-                        restoreEntityResult = restoreEntityResult;
                 }
                 catch (Exception exc)
                 {
@@ -297,7 +293,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper.RecycleBin
                 oRequest["EntityMoniker"] = entityReference;
                 oRequest["State"] = new OptionSetValue(state);
                 oRequest["Status"] = new OptionSetValue(status);
-                OrganizationResponse oResponse = service.Execute(oRequest);
+                service.Execute(oRequest);
             }
             catch (Exception)
             {
