@@ -270,7 +270,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
         /// <returns>The <see cref="Entity"/> entity object.</returns>
         public Entity GetEntity(EntityReference entityReference, params string[] attributes)
         {
-            Entity companyEntity = null;
+            Entity entity = null;
             ColumnSet columnSet = new ColumnSet(true);
 
             if (attributes != null && attributes.Length > 0)
@@ -278,14 +278,14 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
 
             try
             {
-                RetrieveResponse companyRetrieved;
+                RetrieveResponse retrieveResponse;
 
                 if (entityReference != null && !entityReference.Id.Equals(Guid.Empty))
                 {
-                    companyRetrieved = (RetrieveResponse)service.Execute(new RetrieveRequest { ColumnSet = columnSet, Target = entityReference });
+                    retrieveResponse = (RetrieveResponse)service.Execute(new RetrieveRequest { ColumnSet = columnSet, Target = entityReference });
 
-                    if (companyRetrieved != null && companyRetrieved.Entity != null)
-                        companyEntity = companyRetrieved.Entity;
+                    if (retrieveResponse != null && retrieveResponse.Entity != null)
+                        entity = retrieveResponse.Entity;
                 }
             }
             catch (Exception ex)
@@ -293,7 +293,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Base
                 LogError(ex, "Plugins.Base.GetEntity");
             }
 
-            return companyEntity;
+            return entity;
         }
         /// <summary>
         /// Retrieves multiple entities.

@@ -381,11 +381,11 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                 }
                                 break;
                             case AttributeTypeCode.PartyList:
-                                var attribute_activityPointersValue =
+                                var attribute_partyListValue =
                                     GetAttributeValue<EntityCollection>(attributeName, entity);
 
-                                if (attribute_activityPointersValue != null &&
-                                    attribute_activityPointersValue.Entities.Count() > 0)
+                                if (attribute_partyListValue != null &&
+                                    attribute_partyListValue.Entities.Count() > 0)
                                     attributeList.Add(new Objects.Attribute
                                     {
                                         AttributeLogicalName = attributeName,
@@ -393,7 +393,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                         AttributeValue =
                                             SerializationUtil
                                                 .Serialize(
-                                                    attribute_activityPointersValue)
+                                                    attribute_partyListValue)
                                     });
                                 break;
                         }
@@ -493,19 +493,19 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Helper
                                     double.Parse(item.AttributeValue));
                                 break;
                             case AttributeTypeCode.CalendarRules:
-                                var value_CalendarRule =
+                                var value_CalendarRules =
                                     SerializationUtil.DeserializeFromString<EntityCollection>(item.AttributeValue);
-                                if (value_CalendarRule != null)
+                                if (value_CalendarRules != null)
                                     serailzedEntityAttributes.Add(attributeLogicalName,
-                                        value_CalendarRule);
+                                        value_CalendarRules);
                                 break;
                             case AttributeTypeCode.PartyList:
-                                var value_ActivityPointer =
+                                var value_PartyList =
                                     SerializationUtil.DeserializeFromString<EntityCollection>(
                                         item.AttributeValue);
-                                if (value_ActivityPointer != null)
+                                if (value_PartyList != null)
                                     serailzedEntityAttributes.Add(attributeLogicalName,
-                                        value_ActivityPointer);
+                                        value_PartyList);
                                 break;
                         }
                     }

@@ -49,12 +49,12 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.RecycleBinJob
                     {
                         string input = GetAttributeValue<string>("ics_input");
                         string output = string.Empty;
-                        RecycleJob recycleBin = new RecycleJob(service);
+                        RecycleJob recycleJob = new RecycleJob(service);
                         RestoreRecycleBin restoreRecycleBin = new RestoreRecycleBin(service);
                         switch (jobType.Value)
                         {
                             case (int)Helper.RecycleBin.JobType.DeleteJob:
-                                output = recycleBin.CreateBulkDeleteJob().ToString();
+                                output = recycleJob.CreateBulkDeleteJob().ToString();
                                 break;
 
                             case (int)Helper.RecycleBin.JobType.RestoreJob:
@@ -71,7 +71,7 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.RecycleBinJob
 
                             case (int)Helper.RecycleBin.JobType.StatusJob:
                                 if (!string.IsNullOrEmpty(input))
-                                    output = recycleBin.GetBulkDeleteJobStatus(new Guid(input));
+                                    output = recycleJob.GetBulkDeleteJobStatus(new Guid(input));
                                 break;
 
                             default:
