@@ -32,13 +32,13 @@ namespace LorvoZo.CRM2013.Plugin.RecycleBin.Sync.RecycleBinJob
             {
                 Entity target = null;
                 EntityReference entityMonikerReference = null;
-                if (context.InputParameters.Contains("EntityMoniker"))
-                    entityMonikerReference = (EntityReference)context.InputParameters["EntityMoniker"];
-                if (context.InputParameters.Contains("Target"))
+                if (context.InputParameters.Contains(ParameterName.EntityMoniker))
+                    entityMonikerReference = (EntityReference)context.InputParameters[ParameterName.EntityMoniker];
+                if (context.InputParameters.Contains(ParameterName.Target))
                 {
-                    target = context.InputParameters["Target"] as Entity;
+                    target = context.InputParameters[ParameterName.Target] as Entity;
                     if (target == null)
-                        entityMonikerReference = (EntityReference)context.InputParameters["Target"];
+                        entityMonikerReference = (EntityReference)context.InputParameters[ParameterName.Target];
                 }
                 if (target != null && entityMonikerReference == null)
                     entityMonikerReference = target.ToEntityReference();
